@@ -155,7 +155,7 @@ namespace WordTransitionHelper
             var mnuItem = RootMenuToolbarContacts.GetChildMenuItemRemoveClick("MenubarFileNewMailMessage");
             if (mnuItem != null)
             {
-                mnuItem.Tag = "CalendarNewApptNewMenuCtrl";
+                mnuItem.Tag = "CalendarNewAppointmentMenuCtrl";
                 mnuItem.Clicked += NavToChild;
             }
 

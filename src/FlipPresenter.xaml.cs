@@ -146,6 +146,7 @@ namespace WordTransitionHelper
             this.Outlook2010BackstageMailCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010BackstageMailCtrl.PartnerView = this.MailMenuCtrl;
             this.Outlook2010BackstageMailCtrl.BackstageParentView = this.MailRibbonCtrl2010;
+            this.Outlook2010BackstageMailCtrl.SetClickEvent();
 
             // office 2010 Contacts
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010BackstageContactsCtrl, new Point(0, 50), 0));
@@ -153,6 +154,7 @@ namespace WordTransitionHelper
             this.Outlook2010BackstageContactsCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010BackstageContactsCtrl.PartnerView = this.ContactsMenuCtrl;
             this.Outlook2010BackstageContactsCtrl.BackstageParentView = this.ContactsCtrl2010;
+            this.Outlook2010BackstageContactsCtrl.SetClickEvent();
 
             // office 2010 New Mail
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2NewMailCtrl, new Point(0, 50), 0));
@@ -160,6 +162,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2NewMailCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2NewMailCtrl.PartnerView = this.MailNewMenuCtrl;
             this.Outlook2010Backstage2NewMailCtrl.BackstageParentView = this.MailNewRibbonCtrl2010;
+            this.Outlook2010Backstage2NewMailCtrl.SetClickEvent();
 
             // office 2010 Reply Mail
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2ReplyMailCtrl, new Point(0, 50), 0));
@@ -167,6 +170,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2ReplyMailCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2ReplyMailCtrl.PartnerView = this.MailReplyMenuCtrl;
             this.Outlook2010Backstage2ReplyMailCtrl.BackstageParentView = this.MailReplyRibbonCtrl2010;
+            this.Outlook2010Backstage2ReplyMailCtrl.SetClickEvent();
 
             // office 2010 Read Mail
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2ReadMailCtrl, new Point(0, 50), 0));
@@ -174,6 +178,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2ReadMailCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2ReadMailCtrl.PartnerView = this.MailReadMenuCtrl;
             this.Outlook2010Backstage2ReadMailCtrl.BackstageParentView = this.MailReadRibbonCtrl2010;
+            this.Outlook2010Backstage2ReadMailCtrl.SetClickEvent();
 
             // office 2010 New Appointment
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2NewApptCtrl, new Point(0, 50), 0));
@@ -181,6 +186,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2NewApptCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2NewApptCtrl.PartnerView = this.CalendarNewAppointmentMenuCtrl;
             this.Outlook2010Backstage2NewApptCtrl.BackstageParentView = this.CalendarNewAppointmentCtrl2010;
+            this.Outlook2010Backstage2NewApptCtrl.SetClickEvent();
 
             // office 2010 New Meeting
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2NewMeetingCtrl, new Point(0, 50), 0));
@@ -188,6 +194,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2NewMeetingCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2NewMeetingCtrl.PartnerView = this.CalendarNewMeetingMenuCtrl;
             this.Outlook2010Backstage2NewMeetingCtrl.BackstageParentView = this.CalendarNewMeetingCtrl2010;
+            this.Outlook2010Backstage2NewMeetingCtrl.SetClickEvent();
 
             // office 2010 Existing Contacts
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage2ExistingContactCtrl, new Point(0, 50), 0));
@@ -195,6 +202,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage2ExistingContactCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage2ExistingContactCtrl.PartnerView = this.ContactsExistingMenuCtrl;
             this.Outlook2010Backstage2ExistingContactCtrl.BackstageParentView = this.ContactsExistingCtrl2010;
+            this.Outlook2010Backstage2ExistingContactCtrl.SetClickEvent();
 
             // office 2010 Calendar
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010Backstage3CalendarCtrl, new Point(0, 50), 0));
@@ -202,6 +210,7 @@ namespace WordTransitionHelper
             this.Outlook2010Backstage3CalendarCtrl.OnAnimatedOut += new EventHandler(BackstageCtrl_OnAnimatedOut);
             this.Outlook2010Backstage3CalendarCtrl.PartnerView = this.CalendarMenuCtrl;
             this.Outlook2010Backstage3CalendarCtrl.BackstageParentView = this.CalendarRibbonCtrl2010;
+            this.Outlook2010Backstage3CalendarCtrl.SetClickEvent();
 
             // office 2010 Mail Info
             Views.Add(new TransitionViewMetaData(false, true, false, this.Outlook2010BackstageInfoMailCtrl, new Point(130, 60), 0));

@@ -135,7 +135,7 @@ namespace WordTransitionHelper
             if (newMessageItem != null)
             {
                 // The Tag holds the target view name that NavToChild reads.
-                newMessageItem.Tag = "CalendarNewApptNewMenuCtrl";
+                newMessageItem.Tag = "CalendarNewAppointmentMenuCtrl";
                 newMessageItem.Clicked += NavToChild;
             }
             //--------------------------------------------------------------------------------

@@ -113,7 +113,7 @@ namespace WordTransitionHelper
             TransitionCommon.MenuItem menuItem = RootMenuToolbarContactsExisting.GetChildMenuItemRemoveClick("MenubarFileNewMailMessage");
             if (menuItem != null)
             {
-                menuItem.Tag = "CalendarNewApptNewMenuCtrl";
+                menuItem.Tag = "CalendarNewAppointmentMenuCtrl";
                 menuItem.Clicked += NavToChild;
             }
 

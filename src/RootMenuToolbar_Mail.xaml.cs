@@ -179,8 +179,7 @@ namespace WordTransitionHelper
                 StandardToolbar.AnimatedElements.Add("MailStandardToolbarReplyAll");
               
 
-                // HijackMenuItems is not cleared first, so a second Localize call throws on this
-                // duplicate key.
+                HijackMenuItems.Clear();
                 HijackMenuItems.Add("MenubarFileNewMailMessage", "MailNewMenuCtrl");
 
                 string key;
