@@ -40,8 +40,6 @@ namespace System.Windows.Threading
             return new DispatcherOperation();
         }
 
-        public DispatcherOperation BeginInvoke(Delegate d, params object[] args) => BeginInvoke(() => d.DynamicInvoke(args));
-
         internal object Schedule(TimeSpan delay, Action work)
         {
             var timer = new Timer { Due = Now + delay, Order = order++, Work = work };
@@ -85,7 +83,6 @@ namespace System.Windows.Threading
             }
             catch (Exception ex)
             {
-                if (ex is Reflection.TargetInvocationException tie && tie.InnerException != null) ex = tie.InnerException;
                 if (!Application.ReportUnhandled(ex)) throw;
             }
             FrameworkElement.RaiseLayoutUpdated();

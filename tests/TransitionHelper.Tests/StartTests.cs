@@ -112,11 +112,12 @@ namespace TransitionHelper.Tests
         }
 
         [Fact]
-        public void AnUnhandledErrorIsReportedToThePageEscaped()
+        public void AFailedDownloadIsReportedToThePageEscaped()
         {
-            string o = Host.Run(Host.Started + "click MLeftNavMail;wait 100");
+            string empty = EmptyPackage();
+            string o = Host.Run("wait 4000", "--package " + empty + " --source file://" + empty + "/TransitionHelper.xap");
             string report = o.Split('\n').Single(l => l.StartsWith("page: eval "));
-            Assert.StartsWith("page: eval throw new Error(\"Unhandled Error in Silverlight Application Object reference not set", report);
+            Assert.StartsWith("page: eval throw new Error(\"Unhandled Error in Silverlight Application An exception occurred during the operation", report);
             Assert.EndsWith("\");", report);
             Assert.Contains("\\n   at ", report);
         }
