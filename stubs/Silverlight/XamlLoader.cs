@@ -50,7 +50,7 @@ namespace System.Windows.Markup
 
         private static object Create(XElement element, Context context)
         {
-            object instance = Activator.CreateInstance(ResolveType(element, element.Name, context));
+            object instance = Activator.CreateInstance(ResolveType(element.Name, context));
             Apply(instance, element, context);
             return instance;
         }
@@ -83,7 +83,7 @@ namespace System.Windows.Markup
                 string local = child.Name.LocalName;
                 if (!local.Contains('.')) { content.Add(Create(child, context)); continue; }
                 string owner = local.Substring(0, local.IndexOf('.')), property = local.Substring(local.IndexOf('.') + 1);
-                Type ownerType = ResolveType(child, child.Name.Namespace + owner, context);
+                Type ownerType = ResolveType(child.Name.Namespace + owner, context);
                 object[] values = child.Elements().Select(e => Create(e, context)).ToArray();
                 if (ownerType.IsInstanceOfType(target)) SetMember(target, target.GetType().GetProperty(property), values, child.Elements().ToArray());
                 else ownerType.GetMethod("Set" + property).Invoke(null, new[] { target, values.Single() });
@@ -131,7 +131,7 @@ namespace System.Windows.Markup
             string name = attribute.Name.LocalName, value = attribute.Value;
             int dot = name.IndexOf('.');
             XNamespace ns = attribute.Name.Namespace == XNamespace.None ? element.GetDefaultNamespace() : attribute.Name.Namespace;
-            Type owner = ResolveType(element, ns + name.Substring(0, dot), context);
+            Type owner = ResolveType(ns + name.Substring(0, dot), context);
             MethodInfo setter = owner.GetMethod("Set" + name.Substring(dot + 1), BindingFlags.Public | BindingFlags.Static)
                 ?? throw new XamlParseException(owner.Name + " has no attached property " + name);
             setter.Invoke(null, new[] { target, Convert(value, setter.GetParameters()[1].ParameterType) });
@@ -152,7 +152,7 @@ namespace System.Windows.Markup
             throw new XamlParseException(context.Component.GetType().Name + " has no handler " + methodName + " for " + ev.Name);
         }
 
-        private static Type ResolveType(XElement element, XName name, Context context)
+        private static Type ResolveType(XName name, Context context)
         {
             string ns = name.NamespaceName;
             if (ns.StartsWith("clr-namespace:", StringComparison.Ordinal))
