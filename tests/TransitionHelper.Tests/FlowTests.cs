@@ -11,8 +11,10 @@ namespace TransitionHelper.Tests
         [Fact]
         public void HoveringA2003CommandShowsIts2010PathInBold()
         {
-            string o = Host.Run(Host.Started + "click MailMenubarTools;show ChildPopupCanvas;enter MailMenubarToolsSendReceive;enter MailMenubarToolsSendAll;show PathText;leave MailMenubarToolsSendAll;show PathText");
+            string o = Host.Run(Host.Started + "enter MailStandardToolbarReply;leave MailStandardToolbarReply;enter MailMenubarTools;click MailMenubarTools;show MailMenuCtrl;enter MailMenubarToolsSendReceive;enter MailMenubarToolsSendAll;show PathText;leave MailMenubarToolsSendAll;show PathText");
             Assert.Contains("MenuItem MailMenubarToolsOptions: Options...", o);
+            Assert.Contains("MenuItem MailMenubarTools: Tools [MouseOver]", o);
+            Assert.Contains("MenuItem MailStandardToolbarReply: Reply\n", o);
             Assert.Contains("TextBlock PathText: *Send / Receive*| tab, |*Send & Receive*| group, |*Send All*\n", o);
             Assert.EndsWith("TextBlock PathText\n", o);
         }

@@ -145,6 +145,13 @@ namespace TransitionHelper.Tests
             Assert.Equal(Visibility.Visible, panel.Visibility);
             Assert.Equal("in ", events);
 
+            played = false;
+            presenter.RunSequence(seq);
+            PluginHost.Run(600);
+            presenter.ClearAnimations();
+            PluginHost.Run(3000);
+            Assert.False(played);
+
             presenter.SequenceCleanup();
             Assert.Equal("Normal", PluginHost.GetState((Control)view.FindItem("MailHomeDeleteJunk")));
             Assert.Equal(Visibility.Collapsed, menus.Visibility);
