@@ -87,7 +87,7 @@ namespace TransitionCommon
 
         private void RunStep(TransitionSequenceItem step)
         {
-            FrameworkElement element = GetElement(step.Name);
+            FrameworkElement element = step.CommandType == TransitionCommandType.Home ? null : GetElement(step.Name);
             switch (step.CommandType)
             {
                 case TransitionCommandType.Home:

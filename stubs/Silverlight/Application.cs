@@ -238,13 +238,6 @@ namespace System.IO.IsolatedStorage
             Save();
         }
 
-        public bool Remove(string key)
-        {
-            bool removed = values.Remove(key);
-            Save();
-            return removed;
-        }
-
         public void Save() => PluginHost.UserStore(store =>
         {
             using (var writer = new StreamWriter(store.CreateFile(FileName)))

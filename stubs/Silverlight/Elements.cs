@@ -168,8 +168,5 @@ namespace System.Windows
         }
     }
 
-    public class ResourceDictionary : Dictionary<object, object>
-    {
-        public bool Contains(object key) => ContainsKey(key);
-    }
+    public class ResourceDictionary : Dictionary<object, object> { }
 }
