@@ -93,6 +93,20 @@ namespace TransitionHelper.Tests
         }
 
         [Fact]
+        public void TheMessageAndTheContactOpenTheirViews()
+        {
+            string o = Host.Run(Host.Started
+                + "click MLeftNavContact;wait 1000;click btnLeftNavTask;click ContactCard;wait 1500;show;click ContactsExistingMenuCtrl/TryAnother2;wait 1500;"
+                + "click CoLeftNavMail;wait 1000;click MLeftNavMail;click MailListMessage;wait 1500;show");
+            Assert.DoesNotContain("page:", o);
+            Assert.DoesNotContain("no hit", o);
+            string[] shows = Host.Shows(o);
+            Assert.Contains("RootMenuToolbar_ContactsExisting ContactsExistingMenuCtrl", shows[0]);
+            Assert.Contains("RootMenuToolbar_Mail_Read MailReadMenuCtrl", shows[1]);
+            Assert.DoesNotContain("RootMenuToolbar_Mail MailMenuCtrl", shows[1]);
+        }
+
+        [Fact]
         public void BackstagePanelsComeInClearTheTabsAndGoWhenLeft()
         {
             string o = Host.Run(Host.Started
