@@ -79,8 +79,8 @@ namespace WordTransitionHelper
             // 40 reaches 511, more than 502, and is shown above the button instead.
             if (posy + menu.RealHeight > 502)
             {
-                // When flipped, the menu's Y is the button's top minus its height minus 23.
-                menu.Show(false, new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + (-ele.ActualHeight - 23)));
+                // When flipped, the menu's Y is the button's top minus the menu's height minus 23.
+                menu.Show(false, new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + (-menu.RealHeight - 23)));
             }
             else
             {

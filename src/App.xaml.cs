@@ -14,8 +14,8 @@ namespace WordTransitionHelper
     {
         public const string oobFolder = "OfficeTransition";
         /// <summary>
-        /// Name of the copy of the resource package that is kept in isolated storage for offline
-        /// runs.
+        /// Name of the resource package, downloaded when no URI is stored yet, and of its copy that
+        /// is kept in isolated storage for offline runs.
         /// </summary>
         public const string oobFile = "OutlookResources.zip";
 
@@ -115,7 +115,7 @@ namespace WordTransitionHelper
         /// <summary>
         /// The package source is chosen in this order: the ResourceZIP init parameter inside the
         /// application, then the offline copy when out of browser with no network, then a download
-        /// from the stored URI.
+        /// from the stored URI, or of oobFile when none is stored yet.
         /// </summary>
         private void Application_Startup(object sender, StartupEventArgs e)
         {
@@ -162,7 +162,7 @@ namespace WordTransitionHelper
                         else
                         {
                             IsolatedStorageSettings settings = IsolatedStorageSettings.ApplicationSettings;
-                            string uri = settings["ResourceURI"].ToString();
+                            string uri = settings.Contains("ResourceURI") ? settings["ResourceURI"].ToString() : oobFile;
                             ConfigManager.LoadZIPResource(uri);
                         }
                     }

@@ -534,7 +534,7 @@ namespace WordTransitionHelper
             this.MailRibbonCtrl2010.MailRibbonCtrl2010.MailRibbonCtrl.SelectedTabIndex = 0;
             this.MailReadRibbonCtrl2010.MailReadRibbonCtrl2010.MailReadRibbonCtrl.SelectedTabIndex = 0;
             this.MailNewRibbonCtrl2010.MailNewRibbonCtrl2010.MailNewRibbonCtrl.SelectedTabIndex = 0;
-            this.MailReplyRibbonCtrl2010.MailReplyRibbonCtrl2010.MailReplyRibbonCtrl.SelectedTabIndex = -1;
+            this.MailReplyRibbonCtrl2010.MailReplyRibbonCtrl2010.MailReplyRibbonCtrl.SelectedTabIndex = 0;
             this.CalendarRibbonCtrl2010.CalendarRibbonCtrl2010.CalendarRibbonCtrl.SelectedTabIndex = 0;
             this.CalendarNewAppointmentCtrl2010.CalendarNewAppointmentRibbonCtrl2010.CalendarNewApptRibbonCtrl.SelectedTabIndex = 0;
             this.CalendarNewMeetingCtrl2010.CalendarNewMeetingRibbonCtrl2010.CalendarNewMeetingRibbonCtrl.SelectedTabIndex = 0;
@@ -677,7 +677,7 @@ namespace WordTransitionHelper
             if (App.Current.InstallState == InstallState.Installed)
             {
                 ttbtnInstall.Text = LibraryStringManager.GetStringByName("UninstallTxt");
-                if (ttbtnInstall.ActualWidth > 650) ttbtnInstall.Width = 650;
+                ttbtnInstall.MaxWidth = 650;
                 btnInstall.Content = LibraryStringManager.GetStringByName("UninstallBtnTxt");
                 if (App.Current.IsRunningOutOfBrowser)
                 {
@@ -859,7 +859,7 @@ namespace WordTransitionHelper
         /// </summary>
         private void ViewInteractiveItem_MouseOver(string toolTip)
         {
-            tb2010Cmd.Inlines.Clear();
+            PathText.Inlines.Clear();
             int inBolded = 0;
             int startPos = 0;
             while (toolTip.IndexOf("/b", inBolded) != -1)
@@ -1106,6 +1106,7 @@ namespace WordTransitionHelper
                     catch (Exception excep)
                     {
                         System.Diagnostics.Debug.WriteLine(excep);
+                        MessageBox.Show(LibraryStringManager.GetStringByName("DetachError"));
                     }
                 }
                 else

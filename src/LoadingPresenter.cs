@@ -296,6 +296,7 @@ namespace WordTransitionHelper
                     catch (Exception e)
                     {
                         Debug.WriteLine(e);
+                        MessageBox.Show(LibraryStringManager.GetStringByName("DetachError"));
                     }
                 }
                 else

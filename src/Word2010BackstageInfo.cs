@@ -67,10 +67,10 @@ namespace WordTransitionHelper
         {
             // A menu that would extend past 502 pixels below the top of MenuStackPanel opens above
             // the button instead. For example, a 30-pixel button at Y 400 with a 100-pixel menu
-            // gives 400 + 30 + 5 + 100 = 535, so the menu opens at Y 400 - 30 - 23 = 347.
+            // gives 400 + 30 + 5 + 100 = 535, so the menu opens at Y 400 - 100 - 23 = 277.
             if (ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + ele.ActualHeight + 5 + menu.RealHeight > 502)
             {
-                menu.Show(false, new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + -ele.ActualHeight - 23));
+                menu.Show(false, new Point(0, ele.TransformToVisual(MenuStackPanel).Transform(new Point()).Y + -menu.RealHeight - 23));
             }
             else
             {

@@ -60,10 +60,10 @@ namespace WordTransitionHelper
             double yVal = gt.Transform(new Point()).Y + ele.ActualHeight + spaceBtwButtonAndMenu;
 
             // If the menu would end past y = 502 it opens above the button instead: at the button
-            // top minus its height minus 23.
+            // top minus the menu's height minus 23.
             if (yVal + menu.RealHeight > 502)
             {
-                menu.Show(false, new Point(0, gt.Transform(new Point()).Y + (-ele.ActualHeight - 23)));
+                menu.Show(false, new Point(0, gt.Transform(new Point()).Y + (-menu.RealHeight - 23)));
             }
             else
             {

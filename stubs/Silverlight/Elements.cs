@@ -122,6 +122,7 @@ namespace System.Windows
         public object DataContext { get; set; }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
+        public double MaxWidth { get; set; } = double.PositiveInfinity;
         public double ActualWidth => double.IsNaN(Width) ? 0 : Width;
         public double ActualHeight => double.IsNaN(Height) ? 0 : Height;
         public Thickness Margin { get; set; }

@@ -11,10 +11,11 @@ namespace TransitionHelper.Tests
         [Fact]
         public void HoveringA2003CommandShowsIts2010PathInBold()
         {
-            string o = Host.Run(Host.Started + "enter MailStandardToolbarReply;leave MailStandardToolbarReply;enter MailMenubarTools;click MailMenubarTools;show MailMenuCtrl;enter MailMenubarToolsSendReceive;enter MailMenubarToolsSendAll;show PathText;leave MailMenubarToolsSendAll;show PathText");
+            string o = Host.Run(Host.Started + "enter MailStandardToolbarReplyAll;enter MailStandardToolbarReply;show PathText;leave MailStandardToolbarReply;enter MailMenubarTools;click MailMenubarTools;show MailMenuCtrl;enter MailMenubarToolsSendReceive;enter MailMenubarToolsSendAll;show PathText;leave MailMenubarToolsSendAll;show PathText");
             Assert.Contains("MenuItem MailMenubarToolsOptions: Options...", o);
             Assert.Contains("MenuItem MailMenubarTools: Tools [MouseOver]", o);
             Assert.Contains("MenuItem MailStandardToolbarReply: Reply\n", o);
+            Assert.Contains("TextBlock PathText: *Home*| tab, |*Respond*| group, |*Reply*\n", o);
             Assert.Contains("TextBlock PathText: *Send / Receive*| tab, |*Send & Receive*| group, |*Send All*\n", o);
             Assert.EndsWith("TextBlock PathText\n", o);
         }
@@ -134,6 +135,9 @@ namespace TransitionHelper.Tests
             Assert.Contains("RibbonButton ButtonAccountSettings: Account Settings [Pressed]", info[0]);
             Assert.DoesNotContain("Menu MenuButton", info[1]);
             Assert.DoesNotContain("[Pressed]", info[1]);
+
+            string reply = Host.Run(Host.Started + "click MailStandardToolbarReply;wait 1000;click MailReplyMenubarFile;click MailReplyMenubarFileSave;wait 3000;show MailReplyRibbonCtrl2010");
+            Assert.Contains("RibbonTab MailReplyMessageTab", reply);
         }
     }
 }

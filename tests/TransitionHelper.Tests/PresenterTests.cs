@@ -172,7 +172,7 @@ namespace TransitionHelper.Tests
             var above = (Menu)info.FindName("MenuButtonCleanupTools");
             Assert.Equal(Visibility.Visible, below.Visibility);
             Assert.Equal(100 + 66 + 5, Canvas.GetTop(below));
-            Assert.Equal(400 - 66 - 23, Canvas.GetTop(above));
+            Assert.Equal(400 - above.RealHeight - 23, Canvas.GetTop(above));
         }
 
         [Fact]

@@ -81,6 +81,10 @@ namespace TransitionHelper.Tests
                 string again = Host.Run("wait 4000;show", "--initparams \"\" " + args, userData);
                 Assert.Contains("TextBlock StartTB: Start", again);
                 Assert.Equal(2, requests);
+
+                string firstWithout = Host.Run("wait 4000;show", "--initparams \"\" " + args);
+                Assert.Contains("TextBlock StartTB: Start", firstWithout);
+                Assert.Equal(3, requests);
             }
         }
 
