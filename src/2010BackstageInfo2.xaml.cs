@@ -36,11 +36,11 @@ namespace WordTransitionHelper
             MenuButtonMoveTo2.ShowIconBorder = false;
 
             this.Loaded += new RoutedEventHandler(Word2010BackstageInfo2_Loaded);
-            OnAnimatedOut += new EventHandler(Word2010BackstageInfo_OnAnimatedOut);
+            OnAnimatedOut += new EventHandler(Word2010BackstageInfo2_OnAnimatedOut);
 
         }
 
-        void Word2010BackstageInfo_OnAnimatedOut(object sender, EventArgs e)
+        void Word2010BackstageInfo2_OnAnimatedOut(object sender, EventArgs e)
         {
             // Both menus are hidden and their buttons reset when the page animates out, so the
             // page does not come back with a menu still open or a button still pressed.

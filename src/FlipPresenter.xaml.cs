@@ -503,7 +503,7 @@ namespace WordTransitionHelper
                 }
             }
 
-            this.MouseLeftButtonUp += new MouseButtonEventHandler(FlipPresenter_MouseLeftButtonDown);
+            this.MouseLeftButtonUp += new MouseButtonEventHandler(FlipPresenter_MouseLeftButtonUp);
             // The presenter starts with the mail menu view as the shown side.
             frontSideEle = this.MailMenuCtrl;
         }
@@ -547,17 +547,17 @@ namespace WordTransitionHelper
         /// an Office2010ControlBase. A backstage panel resolves to its ribbon through
         /// BackstageParentView, and the flip goes to that ribbon's partner (menu) view.
         /// </summary>
-        private void FlipPresenter_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void FlipPresenter_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (frontSideEle is Office2010ControlBase)
             {
                 Office2010ControlBase o2010cb = frontSideEle as Office2010ControlBase;
                 ITransitionView targ = o2010cb.BackstageParentView != null ? o2010cb.BackstageParentView : (frontSideEle as ITransitionView);
-                FrameworkElement ribbon = targ.GetPartnerView() as FrameworkElement;
+                FrameworkElement menuView = targ.GetPartnerView() as FrameworkElement;
                 
                 // The sender name is non-empty on purpose, so ViewPassive_Click keeps this
                 // destination instead of falling back to backSideEle.
-                ViewPassive_Click("Stuff", string.Empty, targ, ribbon.Name);
+                ViewPassive_Click("Stuff", string.Empty, targ, menuView.Name);
             }
            
             // e is null when called from Button_Click_1.
@@ -588,7 +588,7 @@ namespace WordTransitionHelper
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            FlipPresenter_MouseLeftButtonDown(sender, null);
+            FlipPresenter_MouseLeftButtonUp(sender, null);
         }
         
         /// <summary>
@@ -936,8 +936,8 @@ namespace WordTransitionHelper
 
             if (from2003)//flip from the 2003frontend to the 2010 ribbon frontend
             {
-                eBack = -180;
-                sFront = 180;
+                sFront = -180;
+                eBack = 180;
                 // From the menu side, the command's sequence is only started in FrontSideFlipDone,
                 // after the ribbon view has finished turning in.
                 runSequenceOnFinish = true;
@@ -950,8 +950,8 @@ namespace WordTransitionHelper
             else//flip from the 2010 ribbon frontend to the 2003frontend
             {
                 eFront = 0;
-                eBack = 180;
-                sFront = -180;
+                sFront = 180;
+                eBack = -180;
                 sBack = 0;
                 runSequenceOnFinish = false;
                 cpBack = true;// capture back side only
@@ -990,8 +990,8 @@ namespace WordTransitionHelper
 
             // Both animations are started together. The front ends at opacity 1 and the back at
             // opacity 0, with the same rotation property for both.
-            AnimationUtil.FlipElement(frontSide, prop, eBack, eFront, 0, 1, new EventHandler(FrontSideFlipDone));
-            AnimationUtil.FlipElement(backSide, prop, sBack, sFront, 1, 0, new EventHandler(BackSideFlipDone));
+            AnimationUtil.FlipElement(frontSide, prop, sFront, eFront, 0, 1, new EventHandler(FrontSideFlipDone));
+            AnimationUtil.FlipElement(backSide, prop, sBack, eBack, 1, 0, new EventHandler(BackSideFlipDone));
         }
 
         // this callback will get fired after the animation starting with FlipElement above had completed.

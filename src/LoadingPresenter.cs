@@ -272,18 +272,18 @@ namespace WordTransitionHelper
         {
             using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                long avaliableStore = store.Quota;
+                long requiredSpace = store.Quota;
                 // 42 * 1024 * 1024 = 44,040,192 bytes. Below this quota, only the quota is raised
                 // and the page reloaded; installing needs a second click once the quota is large
                 // enough.
                 if (store.Quota < 42 * 1024 * 1024)
                 {
-                    avaliableStore = 42 * 1024 * 1024;
+                    requiredSpace = 42 * 1024 * 1024;
                     try
                     {
                         // IncreaseQuotaTo asks the user, and returns false if the request is
                         // declined.
-                        if (store.IncreaseQuotaTo(avaliableStore))
+                        if (store.IncreaseQuotaTo(requiredSpace))
                         {
                             MessageBox.Show(LibraryStringManager.GetStringByName("InstallRestart"));
                             HtmlPage.Window.Invoke("ReloadWindow");

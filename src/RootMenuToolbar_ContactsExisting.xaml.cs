@@ -184,9 +184,9 @@ namespace WordTransitionHelper
 
         private void Button_ClickHome(object sender, RoutedEventArgs e)
         {
-            FrameworkElement child = this.GetParentView() as FrameworkElement;
-            if (child != null)
-                this.GoToView(this.Name, string.Empty, child.Name);
+            FrameworkElement parent = this.GetParentView() as FrameworkElement;
+            if (parent != null)
+                this.GoToView(this.Name, string.Empty, parent.Name);
 
             // Open menus are closed even when there is no parent view to navigate to.
             RootMenuToolbarContactsExisting.closeMenus();

@@ -17,7 +17,7 @@ namespace WordTransitionHelper
 
         TransitionSequence curSequence = null;
         private bool movingItemProp = false;
-        private Point p = new Point();
+        private Point grabOffset = new Point();
 
         #endregion
 
@@ -211,8 +211,8 @@ namespace WordTransitionHelper
                 // The panel is placed at the cursor minus the grab offset, so the point that was
                 // grabbed stays under the pointer. For example, grabbing at (20, 5) inside the
                 // panel with the mouse at (300, 200) puts the panel at left 280, top 195.
-                Canvas.SetLeft(this.ItemProps, e.GetPosition(this).X - p.X);
-                Canvas.SetTop(this.ItemProps, e.GetPosition(this).Y - p.Y);
+                Canvas.SetLeft(this.ItemProps, e.GetPosition(this).X - grabOffset.X);
+                Canvas.SetTop(this.ItemProps, e.GetPosition(this).Y - grabOffset.Y);
             }
         }
 
@@ -221,7 +221,7 @@ namespace WordTransitionHelper
             movingItemProp = true;
             // The offset is measured relative to ItemProps, not the presenter, which is what the
             // subtraction in MouseMove expects.
-            p = e.GetPosition(this.ItemProps);
+            grabOffset = e.GetPosition(this.ItemProps);
         }
 
         private void ButtonCopy_Click(object sender, RoutedEventArgs e)

@@ -87,9 +87,9 @@ namespace WordTransitionHelper
             string xmlPath = ConfigManager.GetXMLURI("2010RibbonBackstageInfo3");
             // Page text is read from the XML named for "2010RibbonBackstageInfo3" inside the
             // resource zip; fonts are set first so localized text uses them.
-            StreamResourceInfo imgPath = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(xmlPath, UriKind.Relative));
+            StreamResourceInfo sri = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(xmlPath, UriKind.Relative));
 
-            base.Localize(imgPath.Stream);
+            base.Localize(sri.Stream);
             base.ApplyRibbonMetaData();
 
         }

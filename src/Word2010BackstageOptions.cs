@@ -23,7 +23,7 @@ namespace WordTransitionHelper
             string sXMLURI = ConfigManager.GetXMLURI("2010RibbonBackstageOptions");
             // The stream is read from the resource ZIP, not the application package; a missing
             // entry would surface at the base Localize call.
-            StreamResourceInfo sriXAML = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(sXMLURI, UriKind.Relative));
+            StreamResourceInfo sriXML = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(sXMLURI, UriKind.Relative));
 
             // Each button gets its own new TextBlock, since one element cannot be the content of
             // two buttons at once.
@@ -64,9 +64,9 @@ namespace WordTransitionHelper
             ImportExport.Content = tb;
 
 
-            // The base pass reads the XAML resource stream after the buttons have their captions;
+            // The base pass reads the XML resource stream after the buttons have their captions;
             // the captions set here are text blocks built in code, not from that stream.
-            base.Localize(sriXAML.Stream);
+            base.Localize(sriXML.Stream);
 
             // Ribbon metadata is applied last, after localization has run.
             ApplyRibbonMetaData();
