@@ -109,11 +109,6 @@ namespace WordTransitionHelper
             btnLeftNavFolder.Content = ConfigManager.GetIcon("Images/Small/Folders.png");
             btnLeftNavShortcuts.Content = ConfigManager.GetIcon("Images/Small/Shortcuts.png");
 
-            TextBlock tbtask = new TextBlock();
-            tbtask.FontSource = FontManager.FontSource;
-            tbtask.FontFamily = FontManager.FontFamily;
-            tbtask.Text = LibraryStringManager.GetStringByName("TaskToolTip");
-
             TextBlock tbLowerLeftBtnToolTip = new TextBlock();
             tbLowerLeftBtnToolTip.FontSource = FontManager.FontSource;
             tbLowerLeftBtnToolTip.FontFamily = FontManager.FontFamily;

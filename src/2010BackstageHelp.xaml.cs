@@ -29,8 +29,7 @@ namespace WordTransitionHelper
             HelpTitle.Text = LibraryStringManager.GetStringByName("HelpTitle");
             ToolsTitle.Text = LibraryStringManager.GetStringByName("ToolsTitle");
 
-            String src2010 = "2010RibbonBackstageHelp";
-            string res2010 = ConfigManager.GetXMLURI(src2010);
+            string res2010 = ConfigManager.GetXMLURI("2010RibbonBackstageHelp");
             StreamResourceInfo info2010 = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(res2010, UriKind.Relative));
             // The ribbon definition for the help page is read from the shared resource zip and
             // loaded into the base control before its metadata is applied.

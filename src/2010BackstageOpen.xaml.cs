@@ -27,8 +27,7 @@ namespace WordTransitionHelper
         public override void Localize(string lang)
         {
 
-            String src2010 = "2010RibbonBackstageOpen";
-            string res2010 = ConfigManager.GetXMLURI(src2010);
+            string res2010 = ConfigManager.GetXMLURI("2010RibbonBackstageOpen");
             StreamResourceInfo info2010 = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(res2010, UriKind.Relative));
             // The ribbon data comes from the shared resource zip and is applied before the ribbon
             // metadata that depends on it.

@@ -40,8 +40,7 @@ namespace WordTransitionHelper
         }
         public override void Localize(string lang)
         {
-            var xml2003 = "2010RibbonContacts";
-            var res = ConfigManager.GetXMLURI(xml2003);
+            var res = ConfigManager.GetXMLURI("2010RibbonContacts");
             var streamInfo = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(res, UriKind.Relative));
             // If the resource is not found in the zip, base localization is skipped but the ribbon
             // hit-test flag and metadata are still applied.

@@ -41,8 +41,7 @@ namespace WordTransitionHelper
 
         public override void Localize(string lang)
         {
-            var xml2003 = "2010RibbonMailRead";
-            var res = ConfigManager.GetXMLURI(xml2003);
+            var res = ConfigManager.GetXMLURI("2010RibbonMailRead");
             var streamInfo = Application.GetResourceStream(ConfigManager.ResourceZIP, new Uri(res, UriKind.Relative));
             // Unlike the contacts control, this version has no null check on the stream info.
             base.Localize(streamInfo.Stream);

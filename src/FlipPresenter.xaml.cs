@@ -726,7 +726,7 @@ namespace WordTransitionHelper
             // match wins.
             foreach (TransitionViewMetaData tvmd in Views)
             {
-                FrameworkElement fa = (FrameworkElement)tvmd.GetControl();
+                FrameworkElement fa = tvmd.GetControl();
                 if (fa.Name == destination)
                 {
                     faDest = fa;
@@ -836,7 +836,7 @@ namespace WordTransitionHelper
                     FrameworkElement faDest = null;
                     foreach (TransitionViewMetaData tvmd in Views)
                     {
-                        FrameworkElement fa = (FrameworkElement)tvmd.GetControl();
+                        FrameworkElement fa = tvmd.GetControl();
                         if (fa.Name == destination)
                         {
                             ITransitionView tv = fa as ITransitionView;

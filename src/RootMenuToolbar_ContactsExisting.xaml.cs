@@ -208,10 +208,9 @@ namespace WordTransitionHelper
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-           // The cast to RoutedEventArgs selects the private overload; an uncast null would be
-           // ambiguous between the two NavToChild overloads. The Tag of the clicked element names
-           // the target view.
-           NavToChild(sender, (RoutedEventArgs)null);
+           // A null argument selects the private RoutedEventArgs overload, the more specific of
+           // the two. The Tag of the clicked element names the target view.
+           NavToChild(sender, null);
         }
         #endregion
     }

@@ -182,18 +182,15 @@ namespace WordTransitionHelper
                 HijackMenuItems.Clear();
                 HijackMenuItems.Add("MenubarFileNewMailMessage", "MailNewMenuCtrl");
 
-                string key;
                 // Hooks the menu item to its target view on the new root toolbar; this must follow
                 // the rebuild above or the old instance would be wired.
-                foreach (string k in HijackMenuItems.Keys)
+                foreach (string key in HijackMenuItems.Keys)
                 {
-                    key = k;
                     HijackMenuItemClick(RootMenuToolbarMail, key, HijackMenuItems[key]);
                 }
 
-                foreach (string k in HijackButtons.Keys)
+                foreach (string key in HijackButtons.Keys)
                 {
-                    key = k;
                     HijackButtonClick(StandardToolbar, key, HijackButtons[key]);
                 }
 
